@@ -193,7 +193,7 @@ class TimerProgram
                 if (mPlayerFlashNumber == 2)
                 {
                     Battle.PlayerTurn = true;
-                    Battle.mEnemy[0].mExplosionImage = false;
+                    Battle.mEnemy[KeyAction.EnemyArrayNumber].mExplosionImage = false;
                     mMarkAnime = true;
                 }
             }
