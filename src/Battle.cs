@@ -22,8 +22,9 @@ class Battle
 
     /// <summary>
     /// Used from the title and from the map. It also resets what an earlier battle can leave
-    /// behind: a loss ends on the enemy's turn, possibly mid-lunge, and the last target may lie
-    /// past the end of the new enemy array.
+    /// behind: a loss ends on the enemy's turn with its way back from the lunge and the player's
+    /// flash still pending, the last target may lie past the end of the new enemy array, and a
+    /// shown result stops the blink.
     /// </summary>
     public static void Start()
     {
@@ -35,6 +36,10 @@ class Battle
         PlayerTurn = true;
         KeyAction.EnemyArrayNumber = 0;
         TimerProgram.mAttackAnimeEnemy = false;
+        TimerProgram.tm_Check3 = 0;
+        // A flash still pending would end the new battle's first enemy turn early.
+        TimerProgram.mPlayerFlashNumber = 2;
+        TimerProgram.mMarkAnime = true;
 
         Program.TitleScene = false;
         Program.MapScene = false;

@@ -79,14 +79,25 @@ class Play : IDisposable
     }
 
     /// <summary>
-    /// Ticks until the enemy's turn is over or a result is pending; at most 100 ticks.
+    /// Ticks until the enemy's turn is over or a result is pending, at most 100 ticks, calling
+    /// each after every tick.
     /// </summary>
-    public void TickUntilPlayerTurn()
+    public void TickUntilPlayerTurn(Action each = null)
     {
         for (int i = 0; i < 100 && !(Battle.PlayerTurn && !Battle.PlayerAttack) && !TimerProgram.mReturnTitle; i++)
         {
             Tick();
+            each?.Invoke();
         }
+    }
+
+    /// <summary>
+    /// 通常攻撃 on the first target in the list, then the enemy's turn.
+    /// </summary>
+    public void AttackRound()
+    {
+        Key(Keys.Enter, Keys.Enter);
+        TickUntilPlayerTurn();
     }
 
     void Paint()
