@@ -198,22 +198,6 @@ public class BattleTests
     }
 
     [Fact]
-    public void FullMpEnemyExplodesFor500()
-    {
-        using (var play = new Play())
-        {
-            play.StartBattle(1);
-            Character e = Battle.mEnemy[0];
-            e.mMP = 85;
-            play.AttackRound();
-            Assert.True(e.mExplosionImage);
-            Assert.Equal(0, e.mMP);
-            Assert.Equal(0, Player.mHP);
-            Assert.True(Result.Lose);
-        }
-    }
-
-    [Fact]
     public void WinGoesToMapWithPlayersHp()
     {
         using (var play = new Play())
@@ -326,7 +310,7 @@ public class BattleTests
     }
 
     [Fact]
-    public void ExplosionImageOfSecondEnemyEndsWithTheTurn()
+    public void FullMpEnemyExplodesFor500AndItsImageEndsWithTheTurn()
     {
         using (var play = new Play())
         {
@@ -336,6 +320,7 @@ public class BattleTests
             Player.mHP = 1000;
             bool shown = false;
             play.Key(Keys.Enter, Keys.Down, Keys.Enter);
+            Assert.Equal(0, e.mMP);
             play.TickUntilPlayerTurn(() => shown |= e.mExplosionImage);
             Assert.True(shown);
             Assert.Equal(500, Player.mHP);
