@@ -118,6 +118,9 @@ public class BattleTests
             Assert.Equal(hp - 7, e.mHP);
             Assert.Equal(93, Player.mMP);
             play.TickUntilPlayerTurn();
+            play.Key(Keys.Up);
+            Assert.Equal(393, MessageLog.mMark_Y);
+            Assert.True(MessageLog.mAttack);
 
             Player.mMP = 10;
             play.Key(Keys.Down, Keys.Enter, Keys.Down, Keys.Enter);
@@ -292,20 +295,6 @@ public class BattleTests
             play.TickUntilPlayerTurn();
             play.Key(Keys.Down, Keys.Down, Keys.Enter);
             Assert.Equal(0, KeyAction.EnemyArrayNumber);
-        }
-    }
-
-    [Fact]
-    public void AfterASkillUpStaysOnAttack()
-    {
-        using (var play = new Play())
-        {
-            play.StartBattle(1);
-            play.Key(Keys.Down, Keys.Enter, Keys.Enter, Keys.Enter);
-            play.TickUntilPlayerTurn();
-            play.Key(Keys.Up);
-            Assert.Equal(393, MessageLog.mMark_Y);
-            Assert.True(MessageLog.mAttack);
         }
     }
 
