@@ -222,6 +222,8 @@ class TimerProgram
 
             Battle.mPlayer.mHP = Battle.mPlayer.mMHP;
             Battle.mPlayer.mMP = Battle.mPlayer.mMMP;
+            Battle.mPlayer.mDefense = false;
+            Battle.mPlayer.DefenseTurn = 0;
 
             for(int i = 0; i < Battle.mEnemy.Length; i++)
             {

@@ -139,6 +139,17 @@ public class BattleTests
         using (var play = new Play())
         {
             play.StartBattle(1);
+            // A defence that a battle ends in does not carry into the next battle.
+            play.Key(Keys.Down, Keys.Down, Keys.Enter);
+            play.TickUntilPlayerTurn();
+            play.Key(Keys.Down, Keys.Down, Keys.Down, Keys.Enter);
+            play.Tick(31);
+            play.Key(Keys.Enter);
+            TimerProgram.r = new System.Random(1);
+            play.AttackRound();
+            Assert.NotEqual(0, TimerProgram.mGiveDamage);
+            Assert.Equal(Player.mMHP - TimerProgram.mGiveDamage, Player.mHP);
+
             play.Key(Keys.Down, Keys.Down, Keys.Enter);
             Assert.False(Battle.PlayerTurn);
             for (int hit = 0; hit < 3; hit++)
