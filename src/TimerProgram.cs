@@ -18,7 +18,7 @@ class TimerProgram
     public static int tm_Check4 = 2;
     public static int tm_Check5 = 2;
     public static int tm_Check6 = 0;
-    public static int MarkNunber = 0;
+    public static int MarkNumber = 0;
     public static int mEnemyFlashNumber = 0;
     public static int mPlayerFlashNumber = 0;
     public static bool mEnemyFlashAnime = false;
@@ -33,7 +33,7 @@ class TimerProgram
         // Blinks whichever cursor belongs to the active menu, toggling it every 4 ticks.
         if (tm_Check0 == 4)
         {
-            switch (MarkNunber)
+            switch (MarkNumber)
             {
                 case 0:
                     if (!MessageLog.mSkillChoice && !MessageLog.mEnemyChoice)
@@ -48,7 +48,7 @@ class TimerProgram
                     {
                         MessageLog.mMark_EnemyChoice = "";
                     }
-                    MarkNunber = 1;
+                    MarkNumber = 1;
                     break;
                 case 1:
                     if (!MessageLog.mSkillChoice && !MessageLog.mEnemyChoice)
@@ -63,7 +63,7 @@ class TimerProgram
                     {
                         MessageLog.mMark_EnemyChoice = "▶";
                     }
-                    MarkNunber = 0;
+                    MarkNumber = 0;
                     break;
             }
             tm_Check0 = 0;

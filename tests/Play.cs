@@ -32,7 +32,7 @@ class Play : IDisposable
         Result.Win = Result.Lose = Result.Escape = false;
         TimerProgram.tm_Check0 = TimerProgram.tm_Check1 = TimerProgram.tm_Check2 = TimerProgram.tm_Check3 = TimerProgram.tm_Check6 = 0;
         TimerProgram.tm_Check4 = TimerProgram.tm_Check5 = 2;
-        TimerProgram.MarkNunber = TimerProgram.mEnemyFlashNumber = TimerProgram.mPlayerFlashNumber = 0;
+        TimerProgram.MarkNumber = TimerProgram.mEnemyFlashNumber = TimerProgram.mPlayerFlashNumber = 0;
         TimerProgram.mEnemyFlashAnime = TimerProgram.mPlayerFlashAnime = TimerProgram.mAttackAnime = false;
         TimerProgram.mAttackAnimeEnemy = TimerProgram.mReturnTitle = false;
         TimerProgram.mMarkAnime = true;
