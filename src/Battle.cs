@@ -36,7 +36,7 @@ class Battle
         PlayerTurn = true;
         KeyAction.EnemyArrayNumber = 0;
         TimerProgram.mAttackAnimeEnemy = false;
-        TimerProgram.tm_Check3 = 0;
+        TimerProgram.tm_EnemyReturn = 0;
         // A flash still pending would end the new battle's first enemy turn early.
         TimerProgram.mPlayerFlashNumber = 2;
         TimerProgram.mMarkAnime = true;

@@ -8,8 +8,8 @@ class KeyAction
 
     /// <summary>
     /// d is the damage amount and m the MP cost. It also arms the attack and flash animations:
-    /// tm_Check2 = 1 makes the next tick move the player, and tm_Check4 = -1 delays the enemy flash
-    /// by two ticks.
+    /// tm_PlayerAttack = 1 makes the next tick move the player, and tm_EnemyFlash = -1 delays the
+    /// enemy flash by two ticks.
     /// </summary>
     void damageEnemy(float d, int m)
     {
@@ -22,8 +22,8 @@ class KeyAction
         Battle.PlayerAttack = true;
         TimerProgram.mMarkAnime = false;
         TimerProgram.mEnemyFlashNumber = 0;
-        TimerProgram.tm_Check2 = 1;
-        TimerProgram.tm_Check4 = -1;
+        TimerProgram.tm_PlayerAttack = 1;
+        TimerProgram.tm_EnemyFlash = -1;
         MessageLog.mEnemyChoice = false;
         MessageLog.mSkillChoice = false;
     }
@@ -108,7 +108,8 @@ class KeyAction
             }
             else if (MessageLog.mEscape)
             {
-                // Escape only sets flags. The timer performs the return once tm_Check6 reaches 30.
+                // Escape only sets flags. The timer performs the return once tm_ReturnTitle reaches
+                // 30.
                 Result.Escape = true;
                 TimerProgram.mReturnTitle = true;
             }

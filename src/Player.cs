@@ -146,7 +146,7 @@ class Character : IDraw
             }
 
             TimerProgram.mPlayerFlashNumber = 0;
-            TimerProgram.tm_Check5 = -1;
+            TimerProgram.tm_PlayerFlash = -1;
 
             Battle.mHPBar[0].BarHPupdate(Battle.mPlayer.mHP, Battle.mPlayer.mMP);
             // Only enemy 0's bar is refreshed here.

@@ -3,7 +3,7 @@ using System;
 using System.Windows.Forms;
 
 /// <summary>
-/// Counter-driven battle animation. Each tm_Check counter fires its step when it reaches a
+/// Counter-driven battle animation. Each tm_ counter fires its step when it reaches a
 /// threshold and is then reset. The increments at the bottom run after the checks, so a counter set
 /// during a tick is acted on one tick later at the earliest.
 /// </summary>
@@ -11,13 +11,13 @@ class TimerProgram
 {
     public static int mGiveDamage;
     public static Random r = new Random();
-    public static int tm_Check0 = 0;
-    public static int tm_Check1 = 0;
-    public static int tm_Check2 = 0;
-    public static int tm_Check3 = 0;
-    public static int tm_Check4 = 2;
-    public static int tm_Check5 = 2;
-    public static int tm_Check6 = 0;
+    public static int tm_MarkBlink = 0;
+    public static int tm_EnemyAction = 0;
+    public static int tm_PlayerAttack = 0;
+    public static int tm_EnemyReturn = 0;
+    public static int tm_EnemyFlash = 2;
+    public static int tm_PlayerFlash = 2;
+    public static int tm_ReturnTitle = 0;
     public static int MarkNumber = 0;
     public static int mEnemyFlashNumber = 0;
     public static int mPlayerFlashNumber = 0;
@@ -31,7 +31,7 @@ class TimerProgram
     public static void Timer_Tick()
     {
         // Blinks whichever cursor belongs to the active menu, toggling it every 4 ticks.
-        if (tm_Check0 == 4)
+        if (tm_MarkBlink == 4)
         {
             switch (MarkNumber)
             {
@@ -66,12 +66,12 @@ class TimerProgram
                     MarkNumber = 0;
                     break;
             }
-            tm_Check0 = 0;
+            tm_MarkBlink = 0;
         }
 
         // The enemy acts 14 ticks after the player's turn ends. It lunges toward the player, and a
-        // later tm_Check3 tick moves it back.
-        if (tm_Check1 == 14)
+        // later tm_EnemyReturn tick moves it back.
+        if (tm_EnemyAction == 14)
         {
             if (Battle.mEnemy[KeyAction.EnemyArrayNumber].mHP > 0)
             {
@@ -118,10 +118,10 @@ class TimerProgram
                 Battle.EndTurn = true;
             }
 
-            tm_Check1 = 0;
+            tm_EnemyAction = 0;
         }
 
-        if (tm_Check2 == 1)
+        if (tm_PlayerAttack == 1)
         {
             if (mAttackAnime == false)
             {
@@ -136,21 +136,21 @@ class TimerProgram
                 Battle.PlayerAttack = false;
                 mAttackAnime = false;
             }
-            tm_Check2 = 0;
+            tm_PlayerAttack = 0;
         }
 
-        if (tm_Check3 == 1)
+        if (tm_EnemyReturn == 1)
         {
             Battle.mEnemy[KeyAction.EnemyArrayNumber].X += 80;
             Battle.mEnemy[KeyAction.EnemyArrayNumber].Y -= 30;
             mAttackAnimeEnemy = false;
-            tm_Check3 = 0;
+            tm_EnemyReturn = 0;
         }
 
-        if (tm_Check4 == 1)
+        if (tm_EnemyFlash == 1)
         {
             // Flashes twice. If the enemy died, a third step hides its sprite and HP bar and
-            // returns early, so tm_Check4 is not reset there.
+            // returns early, so tm_EnemyFlash is not reset there.
             if (mEnemyFlashAnime == false && (mEnemyFlashNumber < 2 || Battle.mEnemy[KeyAction.EnemyArrayNumber].mHP == 0))
             {
                 if (mEnemyFlashNumber == 2)
@@ -172,10 +172,10 @@ class TimerProgram
                 mEnemyFlashAnime = false;
                 mEnemyFlashNumber++;
             }
-            tm_Check4 = 0;
+            tm_EnemyFlash = 0;
         }
 
-        if (tm_Check5 == 1)
+        if (tm_PlayerFlash == 1)
         {
             if (mPlayerFlashAnime == false && mPlayerFlashNumber < 2)
             {
@@ -197,12 +197,12 @@ class TimerProgram
                     mMarkAnime = true;
                 }
             }
-            tm_Check5 = 0;
+            tm_PlayerFlash = 0;
         }
 
         // Leaves the battle 30 ticks after a result. Win and escape go to the map and carry HP
         // over. A loss goes to the title.
-        if (tm_Check6 == 30)
+        if (tm_ReturnTitle == 30)
         {
             if (Result.Win || Result.Escape)
             {
@@ -247,40 +247,40 @@ class TimerProgram
             Battle.EndTurn = false;
             Program.BattleScene = false;
             mReturnTitle = false;
-            tm_Check6 = 0;
+            tm_ReturnTitle = 0;
         }
 
 
         if (mMarkAnime && !Battle.EndTurn)
         {
-            tm_Check0++;
+            tm_MarkBlink++;
         }
 
         if (!Battle.PlayerTurn && !Battle.EndTurn)
         {
-            tm_Check1++;
+            tm_EnemyAction++;
         }
         if (Battle.PlayerAttack && !Battle.EndTurn)
         {
-            tm_Check2++;
+            tm_PlayerAttack++;
         }
         if (!Battle.PlayerTurn && mAttackAnimeEnemy && !Battle.EndTurn)
         {
-            tm_Check3++;
+            tm_EnemyReturn++;
         }
         // The bound is <= 2 so the extra hide step for a defeated enemy can run.
         if (mEnemyFlashNumber <= 2 && !Battle.EndTurn)
         {
-            tm_Check4++;
+            tm_EnemyFlash++;
         }
         if (mPlayerFlashNumber < 2 && !Battle.EndTurn)
         {
-            tm_Check5++;
+            tm_PlayerFlash++;
         }
 
         if (mReturnTitle)
         {
-            tm_Check6++;
+            tm_ReturnTitle++;
         }
     }
 }

@@ -30,8 +30,8 @@ class Play : IDisposable
         p.mDefense = false;
         p.DefenseTurn = 0;
         Result.Win = Result.Lose = Result.Escape = false;
-        TimerProgram.tm_Check0 = TimerProgram.tm_Check1 = TimerProgram.tm_Check2 = TimerProgram.tm_Check3 = TimerProgram.tm_Check6 = 0;
-        TimerProgram.tm_Check4 = TimerProgram.tm_Check5 = 2;
+        TimerProgram.tm_MarkBlink = TimerProgram.tm_EnemyAction = TimerProgram.tm_PlayerAttack = TimerProgram.tm_EnemyReturn = TimerProgram.tm_ReturnTitle = 0;
+        TimerProgram.tm_EnemyFlash = TimerProgram.tm_PlayerFlash = 2;
         TimerProgram.MarkNumber = TimerProgram.mEnemyFlashNumber = TimerProgram.mPlayerFlashNumber = 0;
         TimerProgram.mEnemyFlashAnime = TimerProgram.mPlayerFlashAnime = TimerProgram.mAttackAnime = false;
         TimerProgram.mAttackAnimeEnemy = TimerProgram.mReturnTitle = false;
