@@ -7,18 +7,18 @@ class KeyAction
     public static int EnemyArrayNumber = 0;
 
     /// <summary>
-    /// d is the damage amount and m the MP cost. It also arms the attack and flash animations:
+    /// Pays mpCost and deals damage to the target. It also arms the attack and flash animations:
     /// tm_PlayerAttack = 1 makes the next tick move the player, and tm_EnemyFlash = -1 delays the
     /// enemy flash by two ticks.
     /// </summary>
-    void damageEnemy(float d, int m)
+    void damageEnemy(float damage, int mpCost)
     {
         // mEnemyIdx is a position in the list of live enemies, not an index into Battle.mEnemy, so
         // it is mapped through enemyidx first.
         EnemyArrayNumber = Battle.mMessageLog.enemyidx[Battle.mMessageLog.mEnemyIdx];
-        Battle.mPlayer.mMP -= m;
+        Battle.mPlayer.mMP -= mpCost;
         // The damage is truncated toward zero, so a rate of 7.5 deals 7.
-        Battle.mEnemy[EnemyArrayNumber].Damage((int)d);
+        Battle.mEnemy[EnemyArrayNumber].Damage((int)damage);
         Battle.PlayerAttack = true;
         TimerProgram.mMarkAnime = false;
         TimerProgram.mEnemyFlashNumber = 0;
