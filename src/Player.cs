@@ -15,8 +15,8 @@ class Character : IDraw
     public int X;
     public int Y;
 
-    public int off_X;
-    public int off_Y;
+    public int Width;
+    public int Height;
     public int State = 0;
     public int DefenseTurn = 0;
 
@@ -26,7 +26,7 @@ class Character : IDraw
 
     public int Image_S = 1;
 
-    public Character(string name, int imgnum, int lv, int mhp, int mmp, int matk, int x, int y, int off_x, int off_y, bool enemy)
+    public Character(string name, int imgnum, int lv, int mhp, int mmp, int matk, int x, int y, int width, int height, bool enemy)
     {
         mName = name;
         mResImgNum = imgnum;
@@ -36,8 +36,8 @@ class Character : IDraw
         mAtk = matk;
         X = x;
         Y = y;
-        off_X = off_x;
-        off_Y = off_y;
+        Width = width;
+        Height = height;
 
         if (enemy)
         {
@@ -160,7 +160,7 @@ class Character : IDraw
         {
             // Image_S is 0 or 1. At 0 the sprite is drawn with zero size, which is how the flash
             // hides it.
-            g.DrawImage(Resource.CharaBM[mResImgNum], X, Y, off_X * Image_S, off_Y * Image_S);
+            g.DrawImage(Resource.CharaBM[mResImgNum], X, Y, Width * Image_S, Height * Image_S);
             if (mExplosionImage)
             {
                 g.DrawImage(Resource.bm[1], X - 500, Y - 200, 800, 700);

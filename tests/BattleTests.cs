@@ -41,7 +41,7 @@ public class BattleTests
                 Assert.InRange(e.mLV, 1, 4);
                 int s = e.mLV * 3;
                 Assert.Equal(new[] { d[0], d[1], d[2], d[s], d[s + 1], d[s + 2], d[s], 0 },
-                    new[] { e.mResImgNum, e.off_X, e.off_Y, e.mMHP, e.mMMP, e.mAtk, e.mHP, e.mMP });
+                    new[] { e.mResImgNum, e.Width, e.Height, e.mMHP, e.mMMP, e.mAtk, e.mHP, e.mMP });
                 Assert.Equal(n == 1 ? 615 : i * 150 + 465, e.X);
             }
             Assert.Equal(new IDraw[] { Player }, Battle.mBattleDraw.GetRange(1, 1));
